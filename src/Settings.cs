@@ -56,7 +56,7 @@ namespace FlipClock
                     s.ShowSeconds = GetBool(key, "ShowSeconds", s.ShowSeconds);
                     s.LeadingZero = GetBool(key, "LeadingZero", s.LeadingZero);
                     s.ShowAmPm = GetBool(key, "ShowAmPm", s.ShowAmPm);
-                    s.Orientation = (ClockOrientation)Clamp(GetInt(key, "Orientation", (int)s.Orientation), 0, 2);
+                    s.Orientation = (ClockOrientation)Clamp(GetInt(key, "Orientation", (int)s.Orientation), (int)ClockOrientation.Automatic, (int)ClockOrientation.Portrait);
                     s.ShowFlaps = GetBool(key, "ShowFlaps", s.ShowFlaps);
                     s.CardPerDigit = GetBool(key, "CardPerDigit", s.CardPerDigit);
                     s.Animate = GetBool(key, "Animate", s.Animate);
